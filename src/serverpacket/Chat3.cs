@@ -1,0 +1,58 @@
+namespace jalbenex.serverpacket
+{
+  using System;
+  using jalbenex.packet;
+
+  public class Chat3 : Packet
+  {
+    public sealed override System.Collections.Hashtable data_prototype
+		{
+			get
+			{
+				return _data_prototype;
+			}
+		}
+
+		public sealed override void accept(PacketVisitor v)
+		{
+			v.visit(this);
+		}
+
+    public sealed override int id { get { return 0x2b; } }
+
+    /// <summary>
+    /// 64 bytes leave 44 bytes for text after offset 20.
+    /// </summary>
+    public Chat3() : base(64) { }
+
+    /// <summary>
+    /// Same offsets as Chat1. Only the total size, and so the room for text, differs.
+    /// </summary>
+    public sealed override void init()
+    {
+      _data_prototype[1] = "System.Int16";
+      _data_prototype[5] = "System.String";
+      _data_prototype[20] = "System.String";
+    }
+
+    public short character_id
+    {
+      get { return (short)this.decode(1); }
+      set { this.encode(1, value); }
+    }
+
+    public string character_name
+    {
+      get { return (string)this.decode(5); }
+      set { this.encode(5, value); }
+    }
+
+    public string text
+    {
+      get { return (string)this.decode(20); }
+      set { this.encode(20, value); }
+    }
+
+    private static System.Collections.Hashtable _data_prototype = new System.Collections.Hashtable();
+  }
+}

@@ -1,0 +1,48 @@
+using System.Collections;
+using jalbenex.action;
+using jalbenex.action.concrete;
+using jalbenex.character;
+using jalbenex.game;
+
+namespace jalbenex.skill.concrete
+{
+	///	Three hit pushback.
+	public sealed class SkillSlashingWave : Skill
+	{
+		/// <summary>
+		/// Active skill with id 62 and class -3, level limit 10.
+		/// </summary>
+		public SkillSlashingWave()
+		{
+			this._class				= -3;
+			this._id				= 62;
+			this._passive			= false;
+			this._assignable_level	= 10;
+		}
+		
+		public override void initialize()
+		{
+			base.initialize();
+			this.bind("System.Double", "attack");
+		}
+		
+		public override bool use(Player p, Character dst)
+		{
+			Character	src;
+			double	value;
+			
+			src						= p.client.character;
+			
+			CharacterAttack	attack	= new CharacterAttack(src, dst);
+			// A missing level entry gives null, and the unbox throws. The table must already be
+			// bound to doubles.
+			value					= (double)((Hashtable)this._effects["attack"])[p.actual_skill_level(this._id)];
+			// The added part is truncated. For example, max 90 with factor 0.1 gives 99.
+			attack.attack_min		+= (int)(attack.attack_min * value);
+			attack.attack_max		+= (int)(attack.attack_max * value);
+			attack.execute();
+			
+			return true;
+		}
+	}
+}
