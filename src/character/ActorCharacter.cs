@@ -21,7 +21,7 @@ namespace jalbenex.character
             }
         }
 
-        public override CharacterEntry npc_entry
+        public override map.CharacterEntry npc_entry
         {
             get
             {

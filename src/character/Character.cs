@@ -335,8 +335,8 @@ namespace jalbenex.character {
 			return mana_packet;
 		}
 		public abstract CharacterProfile make_character_profile ();
-		public CharacterEntry make_character_entry () {
-			CharacterEntry character_entry_packet = new CharacterEntry ();
+		public serverpacket.CharacterEntry make_character_entry () {
+			serverpacket.CharacterEntry character_entry_packet = new serverpacket.CharacterEntry ();
 			character_entry_packet.character_id = ( short ) _id;
 			character_entry_packet.character_name = _name;
 			return character_entry_packet;

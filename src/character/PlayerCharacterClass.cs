@@ -1,4 +1,3 @@
-using jalbenex.data;
 using jalbenex.item;
 
 namespace jalbenex.character

@@ -2,7 +2,6 @@ using System.Collections;
 
 using jalbenex.item;
 using jalbenex.game;
-using jalbenex.data;
 using jalbenex.skill;
 
 namespace jalbenex.character
@@ -49,10 +48,10 @@ namespace jalbenex.character
 			_sdex = _player.status_dex - 14;
 			_sint = _player.status_int - 14;
 			
-			_equipment = _player.item_containers[(int)ContainerType.ct_equipment];
+			_equipment = _player.item_containers[(int)Player.ContainerType.ct_body];
 			// The cast throws if the weapon slot holds something other than a WeaponInstance; an
 			// empty slot just gives null.
-			_weapon = (WeaponInstance)_equipment[(int)EquipmentInstance.EquipmentSlot.es_weapon];
+			_weapon = (WeaponInstance)_equipment[(int)ItemPrototype.EquipmentType.e_weapon];
 			_shifter = new ArrayList();
 			_shifter_parameters = new ArrayList();
 			_status_shifter = new ArrayList();

@@ -131,7 +131,7 @@ namespace jalbenex.character
 			_game_server.team_manager.remove_character( pc );
 			pc.dispatch_player_viewers( make_team_type() );
 			info = new TeamInfo();
-			info.operation = (byte)TeamInfo.TeamInfoOperation.tio_remove_member;
+			info.operation = (byte)TeamInfo.Operation.o_left;
 			info.character_id = pc.id;
 			dispatch( info );
 			dispatch_members();
@@ -150,7 +150,7 @@ namespace jalbenex.character
 		
 		public TeamInfo make_team_type() {
 			TeamInfo ti = new TeamInfo();
-			ti.operation = (byte)TeamInfo.TeamInfoOperation.tio_team_type;
+			ti.operation = (byte)TeamInfo.Operation.o_team_type;
 			ti.character_id = leader.id;
 			ti.status2 = 1;
 			return ti;
@@ -158,7 +158,7 @@ namespace jalbenex.character
 		
 		public TeamInfo make_team_status() {
 			TeamInfo ti = new TeamInfo();
-			ti.operation = (byte)TeamInfo.TeamInfoOperation.tio_change_status;
+			ti.operation = (byte)TeamInfo.Operation.o_team_status;
 			if( _members.Count > 0 )
 				ti.character_id = leader.id;
 			ti.status2 = (int)_team_status;
@@ -174,7 +174,7 @@ namespace jalbenex.character
 			if( _members.Count > 0 ) {
 				TeamInfo info;
 				info = new TeamInfo();
-				info.operation = (byte)TeamInfo.TeamInfoOperation.tio_dismiss;
+				info.operation = (byte)TeamInfo.Operation.o_dismiss;
 				dispatch( info );
 				info = make_team_status();
 				info.status2 = 0;

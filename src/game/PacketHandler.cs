@@ -6,7 +6,6 @@ using jalbenex.clientpacket;
 using jalbenex.map;
 using jalbenex.action;
 using jalbenex.action.concrete;
-using jalbenex.sql;
 using jalbenex.skill;
 using jalbenex.item;
 
@@ -87,7 +86,7 @@ namespace jalbenex.game
 		{
 		}
 
-		public void visit(CharacterEntry p)
+		public void visit(serverpacket.CharacterEntry p)
 		{
 		}
 
@@ -552,7 +551,7 @@ namespace jalbenex.game
 					cce.character_id = -2;
 					_c.connection.push_packet(cce);
 
-					CharacterEntry cc = new CharacterEntry();
+					serverpacket.CharacterEntry cc = new serverpacket.CharacterEntry();
 					cc.character_id = -2;
 					_c.connection.push_packet(cc);
 
@@ -807,17 +806,17 @@ namespace jalbenex.game
 				return;
 			}
 
-			switch (p.operation)
+			switch ((TeamAction.Operation)p.operation)
 			{
-				case TeamAction.Operation.op_invite:
+				case TeamAction.Operation.o_invite:
 					if (_c.character.interaction != null)
 						return;
 					_c.invite_team(p.character_id);
 					break;
-				case TeamAction.Operation.op_status:
+				case TeamAction.Operation.o_change_status:
 					_c.change_team_status(p.status);
 					break;
-				case TeamAction.Operation.op_reply:
+				case TeamAction.Operation.o_reply_to_invitation:
 					if (_c.character.interaction == null || (!(_c.character.interaction is TeamInvitation)))
 						return;
 					if (p.status == 0)
@@ -825,10 +824,10 @@ namespace jalbenex.game
 					else
 						_c.reply_team_invitation(false);
 					break;
-				case TeamAction.Operation.op_leave:
+				case TeamAction.Operation.o_leave:
 					_c.leave_team();
 					break;
-				case TeamAction.Operation.op_dismiss:
+				case TeamAction.Operation.o_dismiss:
 					_c.dismiss_team();
 					break;
 				default:

@@ -117,7 +117,7 @@ namespace jalbenex.game
 
         protected void check_alive()
         {
-            if (_connection.state != TCPSocket.TCPSocketState.ss_running)
+            if (_connection.state != TCPSocket.TCPSocketState.ss_open)
             {
                 terminate();
             }

@@ -96,11 +96,6 @@ namespace jalbenex.item
 		}
 	} // class ItemPrototype
 
-	internal interface DataBindInterface
-	{
-		void set_attribute(ItemPrototype ip, FieldInfo field, string s);
-	}
-
 	internal sealed class DataBindString: DataBindInterface
 	{
 		public void set_attribute(ItemPrototype ip, FieldInfo field, string s)

@@ -3,7 +3,6 @@ using System.Collections;
 using jalbenex.character;
 using jalbenex.database;
 using jalbenex.game;
-using jalbenex.group;
 using jalbenex.map;
 
 

@@ -5,7 +5,6 @@ using jalbenex.action;
 using jalbenex.character;
 using jalbenex.connection;
 using jalbenex.game;
-using jalbenex.group;
 using jalbenex.log;
 
 

@@ -1,6 +1,5 @@
 using System.Collections;
 
-using jalbenex.data;
 
 namespace jalbenex.packet
 {

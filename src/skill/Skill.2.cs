@@ -2,13 +2,11 @@ using System;
 using System.Collections;
 using jalbenex.character;
 using jalbenex.clientpacket;
-using jalbenex.exception;
 using jalbenex.game;
 using jalbenex.item;
 using System.Reflection;
 using jalbenex.serverpacket;
 using System.Xml;
-using jalbenex.template;
 
 namespace jalbenex.skill {
 	/// <summary>

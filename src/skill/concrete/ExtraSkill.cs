@@ -4,12 +4,10 @@ using System.Net.Sockets;
 
 using jalbenex.character;
 using jalbenex.connection;
-using jalbenex.exception;
 using jalbenex.game;
 using jalbenex.item;
 using jalbenex.clientpacket;
 using jalbenex.serverpacket;
-using jalbenex.template;
 using jalbenex.action.concrete;
 
 
