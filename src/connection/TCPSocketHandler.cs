@@ -31,7 +31,7 @@ namespace jalbenex.connection {
       }
       // Non-blocking mode lets the single select loop serve every socket without stalling.
       _socket.Blocking= false;
-      _socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.KeepAlive,
+      _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive,
 			      1);
     }
 

@@ -5,7 +5,7 @@ namespace jalbenex.game
 {
     public class GameData
     {
-        public static string FILENAME = "d:\\croemu.xml";
+        public static string FILENAME = "croemu.xml";
 
         private static XmlElement load_game_data()
         {

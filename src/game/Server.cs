@@ -55,7 +55,6 @@ namespace jalbenex.game
 
 		public void begin()
 		{
-			_state = ServerState.ss_running;
 			_game_server = new GameServer();
 			try
 			{
@@ -65,13 +64,13 @@ namespace jalbenex.game
 			{
 				throw new Exception("Error while starting game server", e);
 			}
+			_state = ServerState.ss_running;
 		}
 
 		public void finish()
 		{
 			_game_server.finish();
 			_state = ServerState.ss_terminated;
-			Thread.CurrentThread.Abort();
 		}
 
 		protected void loop()

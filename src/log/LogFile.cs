@@ -10,7 +10,7 @@ namespace jalbenex.log
 	/// </summary>
 	public class LogFile
 	{
-		public const string LOG_FILENAME = @"d:\croemu.log";
+		public const string LOG_FILENAME = "croemu.log";
 		
 		private static LogFile _instance = null;
 		

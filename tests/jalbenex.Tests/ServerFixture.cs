@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Threading;
+using jalbenex.game;
+using Xunit;
+
+namespace jalbenex.Tests
+{
+	/// <summary>
+	/// Starts the one game server the tests share, on the shipped data file, with a freshly
+	/// formatted database.
+	/// </summary>
+	public class ServerFixture
+	{
+		static int _names = 0;
+
+		public ServerFixture()
+		{
+			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+			start();
+			Program.command("format", TextWriter.Null);
+		}
+
+		public static void start()
+		{
+			Server.instance.start();
+			while (Server.instance.state != Server.ServerState.ss_running)
+				Thread.Sleep(10);
+		}
+
+		/// <summary>
+		/// A user or character name no other test uses.
+		/// </summary>
+		public static string name(string prefix)
+		{
+			return prefix + Interlocked.Increment(ref _names);
+		}
+
+		/// <summary>
+		/// Runs a typed command and gives what it printed.
+		/// </summary>
+		public static string command(string line)
+		{
+			StringWriter output = new StringWriter();
+			Program.command(line, output);
+			return output.ToString();
+		}
+	}
+
+	[CollectionDefinition("server")]
+	public class ServerCollection : ICollectionFixture<ServerFixture>
+	{
+	}
+}
