@@ -85,7 +85,7 @@ namespace jalbenex.connection {
 	l= 0;
       }
       if (l > 0) {
-	_receive_buf.write(_temp_buffer, l);
+	_receive_buf.write((byte[])_temp_buffer.Clone(), l);
 	on_available();
       }
       else if (l == 0)

@@ -51,6 +51,7 @@ namespace jalbenex.Tests
 				using (GameClient c = new GameClient())
 				{
 					string content = c.wait<News>().content;
+					Assert.Contains("Version: ", content);
 					Assert.Contains("Your IP: 127.0.0.1", content);
 					Assert.EndsWith("hello there", content);
 				}
