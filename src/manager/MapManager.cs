@@ -57,6 +57,7 @@ namespace jalbenex.manager
 				MapEngine me = (MapEngine)de.Value;
 
 				me.process_respawn();
+				me.collect_items();
 				me.characters.process_npcs();
 			}
 		}

@@ -41,12 +41,9 @@ namespace jalbenex.manager
 			return id;
 		}
 
-		/// <summary>
-		/// npc.id is passed as it stands, not negated back as the indexer does.
-		/// </summary>
 		public void free(NonPlayerCharacter npc)
 		{
-			_id_manager.free_id(npc.id);
+			_id_manager.free_id(-npc.id);
 		}
 
 		public NonPlayerCharacter this[int id] 

@@ -19,6 +19,11 @@ namespace jalbenex.Tests
 		List<byte> _buffer = new List<byte>();
 		bool _closed;
 
+		/// <summary>
+		/// Every packet read so far.
+		/// </summary>
+		public List<Packet> history = new List<Packet>();
+
 		public int character_id;
 		public string user;
 		public string character_name;
@@ -58,6 +63,7 @@ namespace jalbenex.Tests
 					return null;
 				p.add_incoming_data(_buffer.GetRange(0, 10 + BitConverter.ToInt32(_buffer.ToArray(), 5)).ToArray());
 				_buffer.RemoveRange(0, p.actual_size);
+				history.Add(p);
 				return p;
 			}
 			int position = 0;
@@ -69,6 +75,7 @@ namespace jalbenex.Tests
 				position += need;
 			}
 			_buffer.RemoveRange(0, position);
+			history.Add(p);
 			return p;
 		}
 
@@ -187,6 +194,17 @@ namespace jalbenex.Tests
 			c.send(new MapLoaded());
 			Assert.NotNull(c.wait<serverpacket.CharacterEntry>(e => e.character_id == c.character_id));
 			return c;
+		}
+
+		/// <summary>
+		/// The id of the character of that name that came into view last.
+		/// </summary>
+		public int npc_id(string name)
+		{
+			Packet seen = history.FindLast(p => p is serverpacket.CharacterEntry && ((serverpacket.CharacterEntry)p).character_name == name);
+			if (seen != null)
+				return ((serverpacket.CharacterEntry)seen).character_id;
+			return wait<serverpacket.CharacterEntry>(e => e.character_name == name).character_id;
 		}
 
 		public void say(string text)

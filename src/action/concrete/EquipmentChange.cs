@@ -41,9 +41,6 @@ namespace jalbenex.action.concrete {
 					if (slot == -1)
 						iu.flag = 1;
 					else {
-						// On success the unequip packet is pushed here and again below, so the
-						// client receives it twice.
-						conn.push_packet (iu);
 						ic[_place] = null;
 						bag[slot] = _item;
 					}
