@@ -912,7 +912,7 @@ namespace jalbenex.game
                 return;
             }
 
-            t.remove_member(_character);
+            _character.leave_team();
         }
 
         public void dismiss_team()
