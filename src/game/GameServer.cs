@@ -110,6 +110,10 @@ namespace jalbenex.game
             _map_manager.process();
             #endregion
 
+            #region Interactions
+            _interaction_manager.process();
+            #endregion
+
             #region Process clients
             _client_manager.process_clients();
             #endregion

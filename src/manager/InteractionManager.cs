@@ -69,5 +69,18 @@ namespace jalbenex.manager
 			// リストから削除
 			_interactions.Remove(interaction.end_time);
 		}
+
+		// 終了時間を過ぎたインタラクションを取り消す
+		public void process()
+		{
+			DateTime now = _game_server.now;
+
+			// clear takes the head off the list, so the loop always moves on.
+			while (_interactions.Count > 0 && (DateTime)_interactions.GetKey(0) <= now) {
+				Interaction interaction = (Interaction)_interactions.GetByIndex(0);
+				interaction.cancel();
+				interaction.clear();
+			}
+		}
 	}
 }

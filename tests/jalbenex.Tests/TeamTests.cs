@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using jalbenex.action;
 using jalbenex.clientpacket;
 using jalbenex.packet;
 using jalbenex.serverpacket;
@@ -154,6 +155,25 @@ namespace jalbenex.Tests
 				a.say("all");
 				Assert.Equal("$team", b.wait<Chat1>(t => t.character_id == a.character_id).text);
 				Assert.Equal("all", d.wait<Chat1>(t => t.character_id == a.character_id).text);
+			}
+		}
+
+		[Fact]
+		public void an_unanswered_invitation_lapses_at_its_end_time()
+		{
+			using (GameClient a = GameClient.play())
+			using (GameClient b = GameClient.play())
+			using (GameClient c = GameClient.play())
+			{
+				team(a, TeamAction.Operation.o_invite, b.character_id);
+				info(b, 12);
+				team(a, TeamAction.Operation.o_invite, c.character_id);
+				Assert.Null(info(c, 12, 1000));
+				System.Threading.Thread.Sleep(Interaction.MAX_INTERACTION_DURATION);
+				team(a, TeamAction.Operation.o_invite, c.character_id);
+				Assert.Equal(a.character_id, info(c, 12).character_id);
+				team(b, TeamAction.Operation.o_reply_to_invitation, 0);
+				Assert.Null(info(a, 14, 1000));
 			}
 		}
 	}
