@@ -212,7 +212,7 @@ namespace jalbenex.Tests
 		/// <summary>
 		/// The killer takes a sword from the shop and strikes until the victim dies.
 		/// </summary>
-		public static void kill(GameClient killer, GameClient victim)
+		static void kill(GameClient killer, GameClient victim)
 		{
 			BuyItem buy = new BuyItem();
 			buy.item_prototype_id = 3601;

@@ -269,7 +269,7 @@ namespace jalbenex.Tests
 				for (int i = 0; i < 20 && hit == null; i++)
 				{
 					b.send(attack);
-					hit = a.wait<Health>(h => h.health < 1038, 500);
+					hit = a.wait<Health>(h => h.health < 1000, 500);
 				}
 				a.send(u);
 				Assert.NotNull(a.wait<Health>(h => h.health > hit.health + 50));
