@@ -11,14 +11,6 @@ namespace jalbenex.Tests
 	[Collection("server")]
 	public class ClientJobs1Tests
 	{
-		static Authenticate authenticate(string user, string password)
-		{
-			Authenticate a = new Authenticate();
-			a.username = user;
-			a.password = password;
-			return a;
-		}
-
 		[Fact]
 		public void a_wrong_password_or_an_account_in_use_closes_the_connection()
 		{
@@ -26,9 +18,9 @@ namespace jalbenex.Tests
 			using (GameClient wrong = new GameClient())
 			using (GameClient second = new GameClient())
 			{
-				wrong.send(authenticate(first.user, "wrong"));
+				wrong.send(GameClient.authenticate(first.user, "wrong"));
 				Assert.True(wrong.closed());
-				second.send(authenticate(first.user, "pass"));
+				second.send(GameClient.authenticate(first.user, "pass"));
 				Assert.True(second.closed());
 				first.create_character(ServerFixture.name("hero"), 2);
 				Assert.Equal(1, first.wait<PlayerCharacterCount>().count);
@@ -275,7 +267,7 @@ namespace jalbenex.Tests
 				Assert.DoesNotContain(a.character_name, ServerFixture.command("clients"));
 				using (GameClient again = new GameClient())
 				{
-					again.send(authenticate(a.user, "pass"));
+					again.send(GameClient.authenticate(a.user, "pass"));
 					Assert.Equal(a.user, again.wait<Authentication>().username);
 				}
 			}
@@ -288,7 +280,7 @@ namespace jalbenex.Tests
 			using (GameClient c = new GameClient())
 			{
 				c.wait<News>();
-				byte[] data = authenticate("splitter", "pass").data;
+				byte[] data = GameClient.authenticate("splitter", "pass").data;
 				c.send_raw(data[..10]);
 				Thread.Sleep(500);
 				c.send_raw(data[10..]);

@@ -151,6 +151,14 @@ namespace jalbenex.Tests
 			return _closed;
 		}
 
+		public static Authenticate authenticate(string user, string password)
+		{
+			Authenticate a = new Authenticate();
+			a.username = user;
+			a.password = password;
+			return a;
+		}
+
 		/// <summary>
 		/// Connects and logs in as a new account; the News and the character list are read.
 		/// </summary>
@@ -161,10 +169,7 @@ namespace jalbenex.Tests
 			GameClient c = new GameClient();
 			c.user = user;
 			c.character_id = (int)c.wait<News>().player_character_id;
-			Authenticate a = new Authenticate();
-			a.username = user;
-			a.password = "pass";
-			c.send(a);
+			c.send(authenticate(user, "pass"));
 			Assert.NotNull(c.wait<PlayerCharacterCount>());
 			return c;
 		}

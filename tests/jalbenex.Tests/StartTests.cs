@@ -77,10 +77,7 @@ namespace jalbenex.Tests
 			ServerFixture.command("account newcomer pass");
 			using (GameClient c = new GameClient())
 			{
-				Authenticate a = new Authenticate();
-				a.username = "newcomer";
-				a.password = "pass";
-				c.send(a);
+				c.send(GameClient.authenticate("newcomer", "pass"));
 				Assert.Equal("newcomer", c.wait<Authentication>().username);
 				Assert.Equal(0, c.wait<PlayerCharacterCount>().count);
 			}
