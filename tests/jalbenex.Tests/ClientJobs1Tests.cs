@@ -201,31 +201,6 @@ namespace jalbenex.Tests
 			}
 		}
 
-		/// <summary>
-		/// The killer takes a sword from the shop and strikes until the victim dies.
-		/// </summary>
-		static void kill(GameClient killer, GameClient victim)
-		{
-			BuyItem buy = new BuyItem();
-			buy.item_prototype_id = 3601;
-			buy.count = 1;
-			killer.send(buy);
-			Equip e = new Equip();
-			e.item_id = killer.wait<ItemInfo>(i => i.item_prototype == 3601).item_id;
-			e.place = 1;
-			killer.send(e);
-			killer.wait<ItemEquiping>();
-			Attack a = new Attack();
-			a.character_id = (short)victim.character_id;
-			for (int i = 0; i < 20; i++)
-			{
-				killer.send(a);
-				if (victim.wait<CharacterDeath>(d => d.character_id == victim.character_id, 500) != null)
-					return;
-			}
-			Assert.Fail("the victim did not die");
-		}
-
 		[Fact]
 		public void restart_brings_a_dead_player_back_at_full_health()
 		{
@@ -234,7 +209,8 @@ namespace jalbenex.Tests
 			{
 				a.send(new Restart());
 				Assert.Null(a.wait<serverpacket.CharacterEntry>(e => e.character_id == a.character_id, 1000));
-				kill(b, a);
+				b.arm();
+				Assert.NotNull(b.strike<CharacterDeath>(a.character_id, a, d => d.character_id == a.character_id));
 				a.send(new Restart());
 				Assert.NotNull(a.wait<Health>(h => h.health == 1038));
 				Assert.NotNull(a.wait<serverpacket.CharacterEntry>(e => e.character_id == a.character_id));

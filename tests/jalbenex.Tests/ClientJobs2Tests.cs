@@ -11,24 +11,6 @@ namespace jalbenex.Tests
 	[Collection("server")]
 	public class ClientJobs2Tests
 	{
-		static ItemInfo buy(GameClient c, int prototype, ushort count = 1)
-		{
-			BuyItem b = new BuyItem();
-			b.item_prototype_id = prototype;
-			b.count = count;
-			c.send(b);
-			Assert.Equal(0, c.wait<ItemTrading>().flag);
-			return c.wait<ItemInfo>(i => i.item_prototype == prototype);
-		}
-
-		static void equip(GameClient c, uint item_id, byte place)
-		{
-			Equip e = new Equip();
-			e.item_id = item_id;
-			e.place = place;
-			c.send(e);
-		}
-
 		static void unequip(GameClient c, uint item_id)
 		{
 			UnEquip u = new UnEquip();
@@ -66,8 +48,8 @@ namespace jalbenex.Tests
 			using (GameClient a = GameClient.play())
 			using (GameClient b = GameClient.play())
 			{
-				ItemInfo sword = buy(a, 3601);
-				equip(a, sword.item_id, 1);
+				ItemInfo sword = a.buy(3601);
+				a.equip(sword.item_id, 1);
 				CharacterFinalStatus status = a.wait<CharacterFinalStatus>();
 				Assert.True(status.attack_min >= 500);
 				ItemEquiping ie = a.wait<ItemEquiping>();
@@ -76,7 +58,7 @@ namespace jalbenex.Tests
 				Assert.NotNull(a.wait<Health>());
 				Assert.NotNull(a.wait<Mana>());
 				Assert.NotNull(b.wait<OutfitChange>(o => o.character_id == a.character_id && outfit(o) == 3601));
-				equip(a, 12345, 2);
+				a.equip(12345, 2);
 				Assert.True(a.closed());
 			}
 		}
@@ -87,15 +69,15 @@ namespace jalbenex.Tests
 			using (GameClient a = GameClient.play())
 			using (GameClient b = GameClient.play())
 			{
-				ItemInfo helmet = buy(a, 2678);
-				equip(a, helmet.item_id, 4);
+				ItemInfo helmet = a.buy(2678);
+				a.equip(helmet.item_id, 4);
 				int defense = a.wait<CharacterFinalStatus>().defense;
 				unequip(a, helmet.item_id);
 				List<Packet> got = a.collect(1000);
 				Assert.True(((CharacterFinalStatus)got.Find(p => p is CharacterFinalStatus)).defense < defense);
 				Assert.Equal(0, ((ItemUnequiping)Assert.Single(got, p => p is ItemUnequiping)).flag);
 				Assert.NotNull(b.wait<OutfitChange>(o => o.character_id == a.character_id && outfit(o) == -1));
-				equip(a, helmet.item_id, 4);
+				a.equip(helmet.item_id, 4);
 				Assert.Equal(0, a.wait<ItemEquiping>().flag);
 				fill_bag(a);
 				unequip(a, helmet.item_id);
@@ -115,7 +97,7 @@ namespace jalbenex.Tests
 				a.send(s);
 				Assert.Equal(0, a.wait<StatusAssigning>().flag);
 				Assert.NotNull(a.wait<SkillsLevel>());
-				equip(a, buy(a, 2678).item_id, 4);
+				a.equip(a.buy(2678).item_id, 4);
 				Assert.Equal(1, a.wait<CharacterFinalStatus>().status_str);
 				s.status_id = 5;
 				a.send(s);
@@ -200,11 +182,8 @@ namespace jalbenex.Tests
 			using (GameClient a = GameClient.play())
 			{
 				int slime = a.npc_id("Slime");
-				equip(a, buy(a, 3601).item_id, 1);
-				Attack attack = new Attack();
-				attack.character_id = (short)slime;
-				for (int i = 0; i < 20 && a.wait<CharacterDeath>(d => d.character_id == slime, 500) == null; i++)
-					a.send(attack);
+				a.arm();
+				Assert.NotNull(a.strike<CharacterDeath>(slime, a, d => d.character_id == slime));
 				Assert.NotNull(a.wait<CharacterExit>(e => e.character_id == slime));
 				Assert.Equal(slime, a.wait<serverpacket.CharacterEntry>(e => e.character_name == "Slime").character_id);
 				CharacterProfile p = a.wait<CharacterProfile>(q => q.character_id == (ushort)slime);
@@ -219,7 +198,7 @@ namespace jalbenex.Tests
 		{
 			using (GameClient a = GameClient.play())
 			{
-				Assert.Equal(99, buy(a, 1200, 99).count);
+				Assert.Equal(99, a.buy(1200, 99).count);
 				fill_bag(a);
 				BuyItem b = new BuyItem();
 				b.item_prototype_id = 1200;
@@ -243,7 +222,7 @@ namespace jalbenex.Tests
 			using (GameClient a = GameClient.play())
 			{
 				SellItem s = new SellItem();
-				s.item_id = (int)buy(a, 2678).item_id;
+				s.item_id = (int)a.buy(2678).item_id;
 				a.send(s);
 				Assert.Equal(0, a.wait<ItemSelling>().flag);
 				a.send(s);
@@ -258,19 +237,13 @@ namespace jalbenex.Tests
 			using (GameClient b = GameClient.play())
 			{
 				UseItem u = new UseItem();
-				u.item_id = (int)buy(a, 2678).item_id;
+				u.item_id = (int)a.buy(2678).item_id;
 				a.send(u);
 				Assert.Equal(1, a.wait<ItemUsing>().flag);
-				u.item_id = (int)buy(a, 1200, 2).item_id;
-				equip(b, buy(b, 3601).item_id, 1);
-				Attack attack = new Attack();
-				attack.character_id = (short)a.character_id;
-				Health hit = null;
-				for (int i = 0; i < 20 && hit == null; i++)
-				{
-					b.send(attack);
-					hit = a.wait<Health>(h => h.health < 1000, 500);
-				}
+				u.item_id = (int)a.buy(1200, 2).item_id;
+				b.arm();
+				Health hit = b.strike<Health>(a.character_id, a, h => h.health < 1000);
+				Assert.NotNull(hit);
 				a.send(u);
 				Assert.NotNull(a.wait<Health>(h => h.health > hit.health + 50));
 				Assert.Equal(0, a.wait<ItemUsing>().flag);
@@ -288,7 +261,7 @@ namespace jalbenex.Tests
 			using (GameClient b = GameClient.play())
 			{
 				ThrowItem t = new ThrowItem();
-				t.item_id = (int)buy(a, 2678).item_id;
+				t.item_id = (int)a.buy(2678).item_id;
 				a.send(t);
 				Assert.NotNull(a.wait<ItemThrowing>());
 				Assert.NotNull(b.wait<ItemEntry>(e => e.item_id == t.item_id));
@@ -300,7 +273,7 @@ namespace jalbenex.Tests
 				Assert.Equal(0, a.wait<ItemPicking>().flag);
 				Assert.Equal((uint)t.item_id, a.wait<ItemInfo>().item_id);
 				Assert.NotNull(b.wait<ItemExit>(e => e.item_id == t.item_id));
-				t.item_id = (int)buy(a, 2678).item_id;
+				t.item_id = (int)a.buy(2678).item_id;
 				a.send(t);
 				Assert.NotNull(b.wait<ItemEntry>(e => e.item_id == t.item_id));
 				Assert.NotNull(b.wait<ItemExit>(e => e.item_id == t.item_id, DroppedItem.ITEM_LAST_TIME + 5000));

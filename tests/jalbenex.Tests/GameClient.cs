@@ -212,6 +212,51 @@ namespace jalbenex.Tests
 			return wait<serverpacket.CharacterEntry>(e => e.character_name == name).character_id;
 		}
 
+		public ItemInfo buy(int prototype, ushort count = 1)
+		{
+			BuyItem b = new BuyItem();
+			b.item_prototype_id = prototype;
+			b.count = count;
+			send(b);
+			Assert.Equal(0, wait<ItemTrading>().flag);
+			return wait<ItemInfo>(i => i.item_prototype == prototype);
+		}
+
+		public void equip(uint item_id, byte place)
+		{
+			Equip e = new Equip();
+			e.item_id = item_id;
+			e.place = place;
+			send(e);
+		}
+
+		/// <summary>
+		/// Takes a sword from the shop and wields it.
+		/// </summary>
+		public void arm()
+		{
+			equip(buy(3601).item_id, 1);
+			Assert.Equal(0, wait<ItemEquiping>().flag);
+		}
+
+		/// <summary>
+		/// Attacks the target until the watcher sees a packet that matches, and gives it; null
+		/// after 20 blows.
+		/// </summary>
+		public T strike<T>(int target, GameClient watcher, Predicate<T> match) where T : Packet
+		{
+			Attack a = new Attack();
+			a.character_id = (short)target;
+			for (int i = 0; i < 20; i++)
+			{
+				send(a);
+				T seen = watcher.wait<T>(match, 500);
+				if (seen != null)
+					return seen;
+			}
+			return null;
+		}
+
 		public void say(string text)
 		{
 			Say s = new Say();
