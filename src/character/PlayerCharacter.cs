@@ -390,7 +390,7 @@ namespace jalbenex.character
 				{
 					foreach (PlayerCharacter pc in _team.members)
 					{
-						if (pc != this && pc.area.map_id == this.area.map_id &&
+						if (pc != this && pc.area != null && pc.area.map_id == this.area.map_id &&
 							!_viewing_characters.ContainsKey(pc.id))
 						{
 							pc.player.client.connection.push_packet(p);

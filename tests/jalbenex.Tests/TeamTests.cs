@@ -159,6 +159,26 @@ namespace jalbenex.Tests
 		}
 
 		[Fact]
+		public void a_member_loading_a_map_does_not_stop_the_server_when_another_moves()
+		{
+			using (GameClient a = GameClient.play())
+			using (GameClient b = GameClient.play())
+			using (GameClient c = GameClient.play())
+			{
+				join(a, b);
+				join(a, c);
+				Warp w = new Warp();
+				w.warp_id = 1;
+				b.send(w);
+				Assert.Equal(1, b.wait<LoadMap>().map_id);
+				a.move(1150, 1050);
+				Assert.NotNull(c.wait<CharacterPosition>(p => p.character_id == a.character_id && p.x == 1150));
+				a.say("after");
+				Assert.Equal("after", c.wait<Chat1>(t => t.character_id == a.character_id).text);
+			}
+		}
+
+		[Fact]
 		public void an_unanswered_invitation_lapses_at_its_end_time()
 		{
 			using (GameClient a = GameClient.play())
