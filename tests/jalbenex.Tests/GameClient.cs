@@ -55,19 +55,19 @@ namespace jalbenex.Tests
 				return null;
 			Packet p = ServerPacketFactory.instance.make(_buffer[0]);
 			Assert.True(p != null, "unknown server packet id " + _buffer[0]);
+			int position = 0;
 			if (p is News)
 			{
 				// News pads itself to its full length once the header is in, so it gets its
 				// header and content at once.
-				if (_buffer.Count < 10 || _buffer.Count < 10 + BitConverter.ToInt32(_buffer.ToArray(), 5))
+				if (_buffer.Count < 10)
 					return null;
-				p.add_incoming_data(_buffer.GetRange(0, 10 + BitConverter.ToInt32(_buffer.ToArray(), 5)).ToArray());
-				_buffer.RemoveRange(0, p.actual_size);
-				history.Add(p);
-				return p;
+				position = 10 + BitConverter.ToInt32(_buffer.ToArray(), 5);
+				if (_buffer.Count < position)
+					return null;
+				p.add_incoming_data(_buffer.GetRange(0, position).ToArray());
 			}
-			int position = 0;
-			for (int need = p.required_size(); need > 0; need = p.required_size())
+			else for (int need = p.required_size(); need > 0; need = p.required_size())
 			{
 				if (_buffer.Count - position < need)
 					return null;
