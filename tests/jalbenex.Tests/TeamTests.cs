@@ -179,6 +179,31 @@ namespace jalbenex.Tests
 		}
 
 		[Fact]
+		public void an_invitation_answered_after_the_inviters_team_broke_up_does_not_stop_the_server()
+		{
+			using (GameClient a = GameClient.play())
+			using (GameClient b = GameClient.play())
+			using (GameClient c = GameClient.play())
+			{
+				join(a, b);
+				team(a, TeamAction.Operation.o_invite, c.character_id);
+				info(c, 12);
+				team(b, TeamAction.Operation.o_leave, 0);
+				info(a, 17);
+				team(c, TeamAction.Operation.o_reply_to_invitation, 1);
+				Assert.Equal(1, info(a, 14).status1);
+				join(a, b);
+				team(a, TeamAction.Operation.o_invite, c.character_id);
+				info(c, 12);
+				team(a, TeamAction.Operation.o_dismiss, 0);
+				info(a, 17);
+				team(c, TeamAction.Operation.o_reply_to_invitation, 0);
+				Assert.Equal(0, info(a, 14).status1);
+				Assert.NotNull(c.wait<TeamMember>(m => m.character_id == c.character_id && m.team_index == 1));
+			}
+		}
+
+		[Fact]
 		public void an_unanswered_invitation_lapses_at_its_end_time()
 		{
 			using (GameClient a = GameClient.play())

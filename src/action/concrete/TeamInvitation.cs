@@ -29,12 +29,15 @@ namespace jalbenex.action.concrete {
 			if (do_accept) {
 				ti.status1 = 0;
 				_owner.player.client.connection.push_packet (ti);
+				// An inviter whose team broke up meanwhile makes a new one first.
+				if (_owner.team == null)
+					_owner.make_team ();
 				_destination.join_team (_owner.team);
 			} else {
 				ti.status1 = 1;
 				_owner.player.client.connection.push_packet (ti);
 				// A refused invitation dissolves a team that still has only its inviter.
-				if (_owner.team.members.Count == 1)
+				if (_owner.team != null && _owner.team.members.Count == 1)
 					_owner.free_team ();
 			}
 			// Removes the invitation in both cases so it cannot be answered twice.
