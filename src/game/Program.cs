@@ -12,15 +12,31 @@ namespace jalbenex.game
 
 		public static void Main(string[] args)
 		{
-			Server.instance.start();
-			while (Server.instance.state != Server.ServerState.ss_running)
-				Thread.Sleep(10);
+			start();
 
 			string line;
 			while ((line = Console.ReadLine()) != null && command(line, Console.Out))
 			{
 			}
 
+			stop();
+		}
+
+		/// <summary>
+		/// Starts the server and returns once it is running.
+		/// </summary>
+		public static void start()
+		{
+			Server.instance.start();
+			while (Server.instance.state != Server.ServerState.ss_running)
+				Thread.Sleep(10);
+		}
+
+		/// <summary>
+		/// Stops the server and returns once it has ended.
+		/// </summary>
+		public static void stop()
+		{
 			Server.instance.terminate();
 			while (Server.instance.state != Server.ServerState.ss_terminated)
 				Thread.Sleep(10);

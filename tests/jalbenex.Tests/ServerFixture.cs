@@ -17,15 +17,8 @@ namespace jalbenex.Tests
 		public ServerFixture()
 		{
 			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
-			start();
+			Program.start();
 			Program.command("format", TextWriter.Null);
-		}
-
-		public static void start()
-		{
-			Server.instance.start();
-			while (Server.instance.state != Server.ServerState.ss_running)
-				Thread.Sleep(10);
 		}
 
 		/// <summary>

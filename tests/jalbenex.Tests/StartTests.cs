@@ -13,9 +13,7 @@ namespace jalbenex.Tests
 		[Fact]
 		public void main_starts_the_server_and_quit_ends_it()
 		{
-			Server.instance.terminate();
-			while (Server.instance.state != Server.ServerState.ss_terminated)
-				System.Threading.Thread.Sleep(10);
+			Program.stop();
 			TextReader stdin = Console.In;
 			Console.SetIn(new StringReader("news started\nquit\n"));
 			try
@@ -30,7 +28,7 @@ namespace jalbenex.Tests
 			Assert.Equal("started", Server.instance.game_server.server_news);
 			string[] log = File.ReadAllLines("croemu.log");
 			Assert.EndsWith("server end", log[log.Length - 1]);
-			ServerFixture.start();
+			Program.start();
 		}
 
 		[Fact]
