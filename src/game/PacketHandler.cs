@@ -314,6 +314,11 @@ namespace jalbenex.game
 		
 		public void visit(Say p)
 		{
+			if (_c.state != Client.ClientState.cs_playing)
+			{
+				_c.kick();
+				return;
+			}
 			string cmd = p.text;
 
 			if (cmd == "/debug")
@@ -328,6 +333,11 @@ namespace jalbenex.game
 
 			_c.game_server.action_manager.add(new Chat(_c.character, cmd));
 
+			// The commands below are for the server's developers; players only get them where the
+			// debug_commands setting is true.
+			if (!"true".Equals(Config.current["debug_commands"]))
+				return;
+
 			if (cmd.StartsWith("item"))
 			{
 				string numstr = "";			
@@ -337,7 +347,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 8)
 				{
 
 					int number = int.Parse(numstr, System.Globalization.NumberStyles.HexNumber);
@@ -368,7 +378,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 8)
 				{
 
 					int number = int.Parse(numstr, System.Globalization.NumberStyles.HexNumber);
@@ -475,7 +485,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 9)
 				{
 
 					int number = int.Parse(numstr);
@@ -496,7 +506,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 9)
 				{
 
 					int number = int.Parse(numstr);
@@ -523,7 +533,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 9)
 				{
 
 					int number = int.Parse(numstr);
@@ -542,7 +552,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 9)
 				{
 
 					int number = int.Parse(numstr);
@@ -585,7 +595,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 9)
 				{
 
 					int number = int.Parse(numstr);
@@ -605,7 +615,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 9)
 				{
 					x = int.Parse(numstr);
 					numstr = "";
@@ -616,7 +626,7 @@ namespace jalbenex.game
 							break;
 						numstr += cmd[idx];
 					}
-					if (numstr.Length > 0)
+					if (numstr.Length > 0 && numstr.Length <= 9)
 					{
 						y = int.Parse(numstr);
 					}
@@ -636,7 +646,7 @@ namespace jalbenex.game
 						break;
 					numstr += cmd[idx];
 				}
-				if (numstr.Length > 0)
+				if (numstr.Length > 0 && numstr.Length <= 9)
 				{
 
 					int number = int.Parse(numstr);

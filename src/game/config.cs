@@ -20,6 +20,8 @@ namespace jalbenex.game
 
             _c["max_clients"] = 100;
 
+            _c["debug_commands"] = "false";
+
             _c["sql_driver"] = "{MySQL ODBC 3.51 Driver}";
             _c["sql_hostname"] = "localhost";
             _c["sql_username"] = "root";

@@ -143,6 +143,11 @@ namespace jalbenex.Tests
 					Assert.NotNull(c.wait<Chat1>(t => t.character_id == a.character_id && t.text == "%sell"));
 				}
 			}
+			using (GameClient c = GameClient.log_in())
+			{
+				c.say("hello");
+				Assert.True(c.closed());
+			}
 		}
 
 		[Fact]
@@ -154,6 +159,10 @@ namespace jalbenex.Tests
 				Assert.NotNull(a.wait<Chat2>(t => t.text == "!debug mode on"));
 				a.say("/debug");
 				Assert.NotNull(a.wait<Chat2>(t => t.text == "!debug mode off"));
+				a.say("item1a");
+				Assert.NotNull(a.wait<Chat1>(t => t.text == "item1a"));
+				Assert.DoesNotContain(a.history, p => p is ItemInfo && ((ItemInfo)p).item_prototype == 0x1a);
+				ServerFixture.debug_commands(true);
 				a.say("item1a");
 				Assert.Equal(18, a.collect(1000).FindAll(p => p is ItemInfo && ((ItemInfo)p).item_prototype >= 0x1a).Count);
 				a.say("shifter1");
@@ -179,6 +188,7 @@ namespace jalbenex.Tests
 				a.say("map1");
 				Assert.Equal(1, a.wait<LoadMap>().map_id);
 			}
+			ServerFixture.debug_commands(false);
 		}
 
 		[Fact]

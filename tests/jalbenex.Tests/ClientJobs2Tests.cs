@@ -23,8 +23,12 @@ namespace jalbenex.Tests
 		/// </summary>
 		static void fill_bag(GameClient c)
 		{
+			ServerFixture.debug_commands(true);
 			c.say("test");
 			c.say("test");
+			c.wait<ItemInfo>(i => i.item_prototype == 1200);
+			c.wait<ItemInfo>(i => i.item_prototype == 1200);
+			ServerFixture.debug_commands(false);
 			BuyItem b = new BuyItem();
 			b.item_prototype_id = 2678;
 			b.count = 1;

@@ -30,6 +30,14 @@ namespace jalbenex.Tests
 		}
 
 		/// <summary>
+		/// Lets players use the debug chat commands or not, as the debug_commands setting does.
+		/// </summary>
+		public static void debug_commands(bool on)
+		{
+			Config.current["debug_commands"] = on ? "true" : "false";
+		}
+
+		/// <summary>
 		/// Runs a typed command and gives what it printed.
 		/// </summary>
 		public static string command(string line)
