@@ -90,8 +90,8 @@ namespace jalbenex.item
 						}
 					}
 					else {
-						// Putting an item over an occupied slot does not remove the old item's ID
-						// from the table.
+						// Putting an item over an occupied slot drops the old item's ID from the table.
+						if (current != null) _item_id.Remove(current.id);
 						_item_id[value.id] = value;		// IDで指定可能
 						_items[index] = value;
 					}

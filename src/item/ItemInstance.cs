@@ -262,8 +262,9 @@ namespace jalbenex.item
 		public void use(jalbenex.character.Character c)
 		{
 			object[] arg = {c};
-			// If no heal or skill flag is set, the handler stays null.
-			_consumption_handler.Method.Invoke(this, arg);
+			// If no heal or skill flag is set, there is no handler and using the item does nothing.
+			if (_consumption_handler != null)
+				_consumption_handler.Method.Invoke(this, arg);
 		}
 
 		// HP/MP回復処理

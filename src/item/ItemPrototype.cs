@@ -210,42 +210,41 @@ namespace jalbenex.item
 
 				foreach (XmlAttribute attr in ip_n.Attributes) {
 					// Attribute names map to fields by adding an underscore, so "id" sets _id.
-					ds.set_attribute(ip, "_" + attr.Name, attr.InnerXml);
+					ds.set_attribute(ip, "_" + attr.Name, attr.Value);
 				}
 
 				// 装備情報など
 				if (ip_n["equipment"] != null) {
 					XmlElement e_n = ip_n["equipment"];
 					foreach (XmlAttribute attr in e_n.Attributes) {
-						ds.set_attribute(ip, "_" + attr.Name, attr.InnerXml);
+						ds.set_attribute(ip, "_" + attr.Name, attr.Value);
 					}
 
 					// 武器かそれ以外か
 					if (e_n["weapon"] != null) {
 						XmlElement wnw_n = e_n["weapon"];
 						foreach (XmlAttribute attr in wnw_n.Attributes) {
-							ds.set_attribute(ip, "_" + attr.Name, attr.InnerXml);
+							ds.set_attribute(ip, "_" + attr.Name, attr.Value);
 						}
 					}
 					if (e_n["non_weapon"] != null) {
 						XmlElement wnw_n = e_n["non_weapon"];
 						foreach (XmlAttribute attr in wnw_n.Attributes) {
-							ds.set_attribute(ip, "_" + attr.Name, attr.InnerXml);
+							ds.set_attribute(ip, "_" + attr.Name, attr.Value);
 						}
 					}
 				
 					// シフター情報
 					if (e_n["shifters"] != null) {
 						XmlElement sh_n = e_n["shifters"];
-						// Every child node counts toward the array size, including comments or
-						// text nodes, which then have no attributes to read.
-						ip._shifter = new ItemShifter[sh_n.ChildNodes.Count];
+						// Only the child elements count; comments and text have no attributes to read.
+						ip._shifter = new ItemShifter[sh_n.SelectNodes("*").Count];
 						int i = 0;	
-						foreach (XmlNode ssh_n in sh_n.ChildNodes) {
+						foreach (XmlNode ssh_n in sh_n.SelectNodes("*")) {
 							ItemShifter sh = ip._shifter[i] = new ItemShifter();
-							string ishifter_type_str = ssh_n.Attributes["type"].InnerXml;
-							string ishifter_value_min_str = ssh_n.Attributes["value_min"].InnerXml;
-							string ishifter_value_max_str = ssh_n.Attributes["value_max"].InnerXml;
+							string ishifter_type_str = ssh_n.Attributes["type"].Value;
+							string ishifter_value_min_str = ssh_n.Attributes["value_min"].Value;
+							string ishifter_value_max_str = ssh_n.Attributes["value_max"].Value;
 							sh._type = ItemShifters.instance.from_name(ishifter_type_str);
 							sh._value_min = Int32.Parse(ishifter_value_min_str);
 							sh._value_max = Int32.Parse(ishifter_value_max_str);
@@ -258,7 +257,7 @@ namespace jalbenex.item
 				if (ip_n["consumption"] != null) {
 					XmlElement cs_n = ip_n["consumption"];
 					foreach (XmlAttribute attr in cs_n.Attributes) {
-						ds.set_attribute(ip, "_" + attr.Name, attr.InnerXml);
+						ds.set_attribute(ip, "_" + attr.Name, attr.Value);
 					}
 				}
 

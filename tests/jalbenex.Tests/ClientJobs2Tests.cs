@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using jalbenex.clientpacket;
+using jalbenex.item;
 using jalbenex.map;
 using jalbenex.packet;
 using jalbenex.serverpacket;
@@ -88,6 +89,11 @@ namespace jalbenex.Tests
 				Assert.Equal(1, a.wait<ItemUnequiping>().flag);
 				unequip(a, helmet.item_id);
 				Assert.Equal(1, a.wait<ItemUnequiping>().flag);
+				ItemInfo other = (ItemInfo)a.history.FindLast(p => p is ItemInfo && ((ItemInfo)p).item_prototype == 2678);
+				a.equip(other.item_id, 4);
+				Assert.Equal(0, a.wait<ItemEquiping>().flag);
+				unequip(a, helmet.item_id);
+				Assert.True(a.closed());
 			}
 		}
 
@@ -256,6 +262,10 @@ namespace jalbenex.Tests
 				a.send(u);
 				Assert.Equal(1, a.wait<ItemUsing>().flag);
 			}
+			// A consumable with neither a heal nor a skill flag has no effect to run.
+			ItemPrototype plain = new ItemPrototype();
+			plain._flag = (int)ItemPrototype.Flag.f_consumable;
+			new ConsumptionItemInstance(plain, null).use(null);
 		}
 
 		[Fact]
