@@ -73,10 +73,12 @@ namespace jalbenex.skill.concrete {
 
 		public override bool use(Player p, Character dst) {
 			Character src = p.client.character;
-			// The attack runs with the attacker's plain attack range; the bound "attack" effect is
-			// not applied here.
 			CharacterAttack ca = new CharacterAttack(src, dst);
+			double attack = (double)((Hashtable)_effects["attack"])[p.actual_skill_level(_id)];
 			
+			ca.attack_min += (int)(ca.attack_min * attack);
+			ca.attack_max += (int)(ca.attack_max * attack);
+
 			ca.execute();
 			return true;
 		}
