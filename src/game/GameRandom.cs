@@ -49,7 +49,7 @@ namespace jalbenex.game
 
         public bool rate(int r)
         {
-            return percentage() <= r;
+            return percentage() < r;
         }
 
         public bool critical_hit(int r)
