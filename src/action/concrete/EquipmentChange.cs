@@ -29,6 +29,7 @@ namespace jalbenex.action.concrete {
 			ClientConnection conn = _player.client.connection;
 			OutfitChange op = new OutfitChange ();
 			op.character_id = ( short ) pc.id;
+			bool changed = false;
 			if (_place == -1) {
 				// unequip
 				ItemUnequiping iu = new ItemUnequiping ();
@@ -43,6 +44,7 @@ namespace jalbenex.action.concrete {
 					else {
 						ic[_place] = null;
 						bag[slot] = _item;
+						changed = true;
 					}
 				}
 				pc.refresh ();
@@ -64,6 +66,7 @@ namespace jalbenex.action.concrete {
 					// item left, so the bag never overflows on a swap.
 					if (pre_wn != null) // switching
 						bag[ii] = pre_wn;
+					changed = true;
 				}
 				pc.refresh ();
 				conn.push_packet (pc.make_character_final_status (_player.client));
@@ -75,6 +78,9 @@ namespace jalbenex.action.concrete {
 				op.item_prototype = ( ushort ) _item.prototype._id;
 			}
 			op.equipment_type = ( byte ) _place;
+			// Viewers only hear of an outfit that changed.
+			if (!changed)
+				return;
 			foreach (DictionaryEntry de in _player.client.character.viewing_characters) {
 				if (de.Value is PlayerCharacter) {
 					PlayerCharacter opc = (PlayerCharacter) de.Value;
