@@ -25,7 +25,8 @@ namespace jalbenex.game
 				jalbenex.database.RetrieveAccount command = new jalbenex.database.RetrieveAccount(_username);
 				command.execute(database);
 				account = command.account;
-			} catch(Exception) {
+			} catch(Exception e) {
+				jalbenex.log.LogFile.instance.add(new jalbenex.log.InfoEvent("account check of " + _username + " failed: " + e.Message));
 				return false;
 			}
 			
