@@ -32,11 +32,11 @@ namespace jalbenex.connection {
     }
 
     /// <summary>
-    /// The size stored on the block is used as an end position, with _index counting up toward it.
-    /// That is why index must be 0 for the count to come out right.
+    /// The size stored on the block is used as an end position, with _index counting up toward it,
+    /// so the block ends at index + size.
     /// </summary>
     public void write(byte[] buf, int index, int size) {
-      _buffers.Enqueue(new BufferStreamBlock(buf, index, size));
+      _buffers.Enqueue(new BufferStreamBlock(buf, index, index + size));
       _size+= size;
     }
 

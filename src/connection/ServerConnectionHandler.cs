@@ -27,7 +27,7 @@ namespace jalbenex.connection {
       ss.close();
       // After a listener error, the listener reopens on the configured address and port.
       ss.open(new IPEndPoint(IPAddress.Parse((string)Config.current["server_address"]),
-			     (int)Config.current["server_port"]));
+			     System.Convert.ToInt32(Config.current["server_port"])));
     }
     
   }

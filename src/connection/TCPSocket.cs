@@ -54,10 +54,22 @@ namespace jalbenex.connection {
     public void open() {
       if (_state != TCPSocketState.ss_closed)
 	close();
+      if (_socket.SafeHandle.IsClosed) {
+	// A closed socket is disposed, so connecting again takes a new one, set up as the base does.
+	_socket= new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+	_socket.Blocking= false;
+	_socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, 1);
+      }
       _state= TCPSocketState.ss_opening;
-      // Connecting happens before registration. The first writable event then marks the socket
-      // open.
-      _socket.Connect(_end_point);
+      // Connecting happens before registration. On the non-blocking socket it goes on in the
+      // background, and the first writable event then marks the socket open.
+      try {
+	_socket.Connect(_end_point);
+      }
+      catch (SocketException e) {
+	if (e.SocketErrorCode != SocketError.WouldBlock && e.SocketErrorCode != SocketError.InProgress)
+	  throw;
+      }
       post_open();
     }
 
@@ -65,13 +77,11 @@ namespace jalbenex.connection {
       pre_close();
       try {
 	_socket.Shutdown(SocketShutdown.Both);
-	_socket.Close();
       }
-      catch (SocketException e) {
-	// Rethrowing leaves the socket registered as closed in the controller but with _state
-	// unchanged.
-	throw (e);
+      catch (SocketException) {
+	// A socket that is not connected has nothing to shut down; it is closed all the same.
       }
+      _socket.Close();
       _state= TCPSocketState.ss_closed;
     }
 
@@ -97,9 +107,10 @@ namespace jalbenex.connection {
     }
 
     public override bool wants_writing_notification() {
-      // Writability is only polled while a send is pending, which stops Select from firing without
-      // end.
-      return (!_can_send && _state == TCPSocketState.ss_open);
+      // Writability is only polled while connecting or while a send is pending, which stops Select
+      // from firing without end.
+      return ((!_can_send && _state == TCPSocketState.ss_open) ||
+	      _state == TCPSocketState.ss_opening);
     }
 
     public sealed override void process_write() {
