@@ -31,8 +31,8 @@ namespace jalbenex.serverpacket
         }
 		
 				/// <summary>
-				/// Offset 7 is typed Int16 here, but equipment_type reads it as a byte. Keep the
-				/// layout and the accessors in step.
+				/// Every slot is typed Int16 here; the unsigned and byte accessors convert what they
+				/// decode.
 				/// </summary>
 				public sealed override void init()
 				{
@@ -49,17 +49,17 @@ namespace jalbenex.serverpacket
 				}
 				public ushort data3
 				{
-				    get { return (ushort)decode(3); }
+				    get { return (ushort)(short)decode(3); }
 				    set { encode(3,value); }
 				}
 				public ushort item_prototype
 				{
-				    get { return (ushort)decode(5); }
+				    get { return (ushort)(short)decode(5); }
 				    set { encode(5,value); }
 				}
 				public byte  equipment_type
 				{
-				    get { return (byte)decode(7); }
+				    get { return (byte)(short)decode(7); }
 				    set { encode(7,value); }
 				}
 				

@@ -56,16 +56,16 @@ namespace jalbenex.serverpacket
 				    set { encode(6,value); }
 				}
 				/// <summary>
-				/// Typed UInt32 in the layout but exposed as int.
+				/// Typed UInt32 in the layout but exposed as int, converted from what is decoded.
 				/// </summary>
 				public int    source_character_id
 				{
-				    get { return (int)decode(8); }
+				    get { return (int)(uint)decode(8); }
 				    set { encode(8,value); }
 				}
 				public int    target_character_id
 				{
-				    get { return (int)decode(12); }
+				    get { return (int)(uint)decode(12); }
 				    set { encode(12,value); }
 				}
 				public uint   data16

@@ -49,9 +49,9 @@ namespace jalbenex.serverpacket
 				    get { return (byte)decode(2); }
 				    set { encode(2,value); }
 				}
-				public ushort   data162
+				public uint   data162
 				{
-				    get { return (ushort)decode(162); }
+				    get { return (uint)decode(162); }
 				    set { encode(162,value); }
 				}
 				

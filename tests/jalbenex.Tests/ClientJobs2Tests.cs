@@ -42,11 +42,6 @@ namespace jalbenex.Tests
 			Assert.Fail("the bag never filled");
 		}
 
-		static short outfit(OutfitChange o)
-		{
-			return (short)o.decode(5);
-		}
-
 		[Fact]
 		public void equip_counts_the_item_and_shows_it_to_viewers()
 		{
@@ -62,7 +57,7 @@ namespace jalbenex.Tests
 				Assert.Equal(1, ie.equipment_type);
 				Assert.NotNull(a.wait<Health>());
 				Assert.NotNull(a.wait<Mana>());
-				Assert.NotNull(b.wait<OutfitChange>(o => o.character_id == a.character_id && outfit(o) == 3601));
+				Assert.NotNull(b.wait<OutfitChange>(o => o.character_id == a.character_id && o.item_prototype == 3601 && o.equipment_type == 1));
 				a.equip(12345, 2);
 				Assert.True(a.closed());
 			}
@@ -81,7 +76,7 @@ namespace jalbenex.Tests
 				List<Packet> got = a.collect(1000);
 				Assert.True(((CharacterFinalStatus)got.Find(p => p is CharacterFinalStatus)).defense < defense);
 				Assert.Equal(0, ((ItemUnequiping)Assert.Single(got, p => p is ItemUnequiping)).flag);
-				Assert.NotNull(b.wait<OutfitChange>(o => o.character_id == a.character_id && outfit(o) == -1));
+				Assert.NotNull(b.wait<OutfitChange>(o => o.character_id == a.character_id && o.item_prototype == 0xffff));
 				a.equip(helmet.item_id, 4);
 				Assert.Equal(0, a.wait<ItemEquiping>().flag);
 				fill_bag(a);
@@ -153,7 +148,7 @@ namespace jalbenex.Tests
 			{
 				int slime = a.npc_id("Slime");
 				use_skill(a, 21, 0);
-				Assert.Null(b.wait<SkillUsing>(u => (uint)u.decode(8) == (uint)a.character_id, 1000));
+				Assert.Null(b.wait<SkillUsing>(u => u.source_character_id == a.character_id, 1000));
 				AssignSkill s = new AssignSkill();
 				s.skill_id = 21;
 				a.send(s);
@@ -161,12 +156,12 @@ namespace jalbenex.Tests
 				a.send(s);
 				use_skill(a, 21, 0);
 				use_skill(a, 21, 0);
-				Assert.Equal(21u, b.wait<SkillUsing>(u => (uint)u.decode(8) == (uint)a.character_id).skill_id);
+				Assert.Equal(21u, b.wait<SkillUsing>(u => u.source_character_id == a.character_id).skill_id);
 				Assert.Equal(21u, a.wait<SkillState>().skill_id);
 				Assert.NotNull(b.wait<StatusFlag>(f => f.character_id == a.character_id && (f.flag1 & 16777216) != 0));
-				Assert.Null(b.wait<SkillUsing>(u => (uint)u.decode(8) == (uint)a.character_id, 1200));
+				Assert.Null(b.wait<SkillUsing>(u => u.source_character_id == a.character_id, 1200));
 				use_skill(a, 29, slime);
-				Assert.Equal(29u, b.wait<SkillUsing>(u => (uint)u.decode(8) == (uint)a.character_id).skill_id);
+				Assert.Equal(29u, b.wait<SkillUsing>(u => u.source_character_id == a.character_id && u.target_character_id == slime).skill_id);
 				Assert.NotNull(b.wait<Attacking>(t => t.src_id == a.character_id && t.dst_id == slime));
 			}
 		}
