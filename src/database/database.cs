@@ -304,6 +304,8 @@ namespace jalbenex.database
 					return _connection;
 
 				// If there is not an already open connection, open one.
+				if(_connection != null)
+					_connection.Dispose();
 				_connection = new OdbcConnection(_database.connection_string);
 				_connection.Open();
 				if(_command != null)

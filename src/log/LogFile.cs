@@ -75,11 +75,11 @@ namespace jalbenex.log
 
 			// プリントする
 			try {
-				// The file is opened and closed on every write so no handle stays open; ASCII
-				// turns non-ASCII characters into '?'.
-				_file_writer = new StreamWriter(File.Open(_filename, FileMode.Append, FileAccess.Write), Encoding.ASCII);
-				_file_writer.Write(sb);
-				_file_writer.Close();
+				// The file is opened and closed on every write, a failed write included, so no
+				// handle stays open; ASCII turns non-ASCII characters into '?'.
+				using (_file_writer = new StreamWriter(File.Open(_filename, FileMode.Append, FileAccess.Write), Encoding.ASCII)) {
+					_file_writer.Write(sb);
+				}
 				_file_writer = null;
 			} catch (Exception) {
 				// なんともならん
