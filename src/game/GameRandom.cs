@@ -59,7 +59,7 @@ namespace jalbenex.game
 
         public bool miss(int accuracy, int dodge)
         {
-            int ch = (int) (Math.Log(accuracy) * 15 * 100 / (Math.Log(dodge) * 20));
+            int ch = (int) (Math.Log(accuracy) * 15 * 100 / (Math.Log(Math.Max(dodge, 1)) * 20));
 
             if (ch > 95)
             {
