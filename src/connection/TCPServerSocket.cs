@@ -45,11 +45,7 @@ namespace jalbenex.connection {
     }
 
     public void open(EndPoint local) {
-      if (_state == TCPSocketState.ss_closed) {
-	// A closed listener's socket is disposed, so listening again takes a new one.
-	_socket= new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-	_socket.Blocking= false;
-      }
+      renew_closed_socket();
       // Bind must come before Listen, and registration only follows once both succeed.
       _socket.Bind(local);
       _socket.Listen(_backlog);

@@ -54,12 +54,7 @@ namespace jalbenex.connection {
     public void open() {
       if (_state != TCPSocketState.ss_closed)
 	close();
-      if (_socket.SafeHandle.IsClosed) {
-	// A closed socket is disposed, so connecting again takes a new one, set up as the base does.
-	_socket= new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-	_socket.Blocking= false;
-	_socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, 1);
-      }
+      renew_closed_socket();
       _state= TCPSocketState.ss_opening;
       // Connecting happens before registration. On the non-blocking socket it goes on in the
       // background, and the first writable event then marks the socket open.

@@ -35,6 +35,18 @@ namespace jalbenex.connection {
 			      1);
     }
 
+    /// <summary>
+    /// A closed socket is disposed, so opening again puts a new one in its place, set up as the
+    /// constructor sets up its own.
+    /// </summary>
+    protected void renew_closed_socket() {
+      if (!_socket.SafeHandle.IsClosed)
+	return;
+      _socket= new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+      _socket.Blocking= false;
+      _socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive, 1);
+    }
+
     public void post_open() {
       TCPSocketController.add_socket(this);
     }
