@@ -62,8 +62,8 @@ namespace jalbenex.character
             c.health = (ushort)_hp;
             c.flag1 = _status_flag[0];
             c.flag2 = _status_flag[1];
-            c.motion_speed = (byte)NonPlayerCharacter.NPC_MOVEMENT_SPEED;
-            c.data39 = (byte)0x0E;
+            c.motion_speed = NonPlayerCharacter.NPC_MOVEMENT_SPEED;
+            c.data39 = 0x0E;
 
             if (this._first_entry)
             {   

@@ -109,8 +109,8 @@ namespace jalbenex.character
                 c.entry = 1;
             }
 
-            c.motion_speed = (byte)NonPlayerCharacter.NPC_MOVEMENT_SPEED;
-            c.data39 = (byte)0x0E;
+            c.motion_speed = NonPlayerCharacter.NPC_MOVEMENT_SPEED;
+            c.data39 = 0x0E;
 
             return c;
         }

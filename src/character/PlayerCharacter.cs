@@ -475,34 +475,34 @@ namespace jalbenex.character
 			{
 				// Example: a shift of 20 on an attack of 50 to 60 gives 60 to 72. Truncation
 				// toward zero drops fractions.
-				double r = (double)psc._shift_attack_p / 100.0;
+				double r = psc._shift_attack_p / 100.0;
 				_attack_max += (int)(r * _attack_max);
 				_attack_min += (int)(r * _attack_min);
 			}
 
 			if (psc._shift_accuracy_p != 0)
 			{
-				_accuracy += (int)((double)psc._shift_accuracy_p / 100.0 * _accuracy);
+				_accuracy += (int)(psc._shift_accuracy_p / 100.0 * _accuracy);
 			}
 
 			if (psc._shift_dodge_p != 0)
 			{
-				_dodge += (int)((double)psc._shift_dodge_p / 100.0 * _dodge);
+				_dodge += (int)(psc._shift_dodge_p / 100.0 * _dodge);
 			}
 
 			if (psc._shift_defense_p != 0)
 			{
-				_defense += (int)((double)psc._shift_defense_p / 100.0 * _defense);
+				_defense += (int)(psc._shift_defense_p / 100.0 * _defense);
 			}
 
 			if (psc._shift_hp_p != 0)
 			{
-				_hp_max += (int)((double)psc._shift_hp_p / 100.0 * _hp_max);
+				_hp_max += (int)(psc._shift_hp_p / 100.0 * _hp_max);
 			}
 
 			if (psc._shift_mp_p != 0)
 			{
-				_mp_max += (int)((double)psc._shift_mp_p / 100.0 * _mp_max);
+				_mp_max += (int)(psc._shift_mp_p / 100.0 * _mp_max);
 			}
 
 			_attack_max += psc._shift_attack;

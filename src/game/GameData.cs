@@ -21,7 +21,7 @@ namespace jalbenex.game
                 throw new Exception("Failed loading game data file", f);
             }
 
-            return (XmlElement) (doc.DocumentElement["game_data"]);
+            return doc.DocumentElement["game_data"];
         }
         private static XmlElement load_game_server()
         {
@@ -37,16 +37,16 @@ namespace jalbenex.game
                 throw new Exception("Failed loading game server information file", f);
             }
 
-            return (XmlElement)(doc.DocumentElement["game_server"]);
+            return doc.DocumentElement["game_server"];
         }
 
         private static XmlElement _data = load_game_data();
-        public static XmlElement item_prototypes { get { return (XmlElement) (_data["item_prototypes"]); } }
-        public static XmlElement maps { get { return (XmlElement) (_data["maps"]); } }
-        public static XmlElement characters { get { return (XmlElement) (_data["characters"]); } }
-        public static XmlElement skills { get { return (XmlElement) (_data["skills"]); } }
+        public static XmlElement item_prototypes { get { return _data["item_prototypes"]; } }
+        public static XmlElement maps { get { return _data["maps"]; } }
+        public static XmlElement characters { get { return _data["characters"]; } }
+        public static XmlElement skills { get { return _data["skills"]; } }
 
         private static XmlElement _server = load_game_server();
-        public static XmlElement configs { get { return (XmlElement) (_server["configs"]); } }
+        public static XmlElement configs { get { return _server["configs"]; } }
     }
 }

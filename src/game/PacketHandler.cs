@@ -390,7 +390,7 @@ namespace jalbenex.game
 						ii.item_id = (uint)(1 + idx);
 						ii.position = (ushort)(1 + idx);
 						ii.count = 1;
-						ii.item_prototype = (ushort)(3138);
+						ii.item_prototype = 3138;
 						ii.item_class = 5;
 
 						ii.set_shifter(0, (ushort)(number + j));

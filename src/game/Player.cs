@@ -242,8 +242,7 @@ namespace jalbenex.game
 
 		public int actual_skill_level(int skill_id)
 		{
-			int r = 0;
-			r = (int)_skill[skill_id];
+			int r = (int)_skill[skill_id];
 			if (!_skill_revision.ContainsKey(skill_id))
 				return r;
 			return r + (int)_skill_revision[skill_id];

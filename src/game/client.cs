@@ -496,7 +496,7 @@ namespace jalbenex.game
         {
             StatusAssigning sa = new StatusAssigning();
 
-            if (_player.assign_status((int)status_id))
+            if (_player.assign_status(status_id))
             {
                 _character.refresh();
 
@@ -847,7 +847,7 @@ namespace jalbenex.game
             }
             else
             {
-                Team t = (Team) (_character.team);
+                Team t = _character.team;
 
                 if (t.members.Count >= 6)
                 {
@@ -856,10 +856,10 @@ namespace jalbenex.game
             }
 
             TeamInvitation i = new TeamInvitation(_game_server, _character);
-            ((TeamInvitation) i).destination = pc;
+            i.destination = pc;
 
             _game_server.interaction_manager.add(i);
-            ((TeamInvitation) i).query();
+            i.query();
         }
 
         public void reply_team_invitation(bool accept)
@@ -878,7 +878,7 @@ namespace jalbenex.game
             }
             else
             {
-                Team t = (Team) (_character.team);
+                Team t = _character.team;
 
                 if (t.leader == _character)
                 {

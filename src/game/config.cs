@@ -33,7 +33,7 @@ namespace jalbenex.game
         public static void load()
         {
             #region Config
-            XmlElement xe = (XmlElement) (GameData.configs);
+            XmlElement xe = GameData.configs;
 
             XmlNodeList xnl = xe.ChildNodes;
 
