@@ -591,10 +591,10 @@ namespace jalbenex.character
             
             cp.character_id = (ushort)_id;            
 			cp.character_class = (ushort)_character_class;
-			ItemContainer ic = _player.item_containers[1];
+			ItemContainer ic = _player.item_containers[(int)Player.ContainerType.ct_body];
 			ItemInstance ii;
 
-			ii = ic[1];
+			ii = ic[(int)ItemPrototype.EquipmentType.e_weapon];
             if (ii == null)
             {
 				cp.equipment_weapon = 0xFFFF;
@@ -604,7 +604,7 @@ namespace jalbenex.character
 				cp.equipment_weapon = (ushort)ii.prototype._id;
             }
 
-			ii = ic[2];
+			ii = ic[(int)ItemPrototype.EquipmentType.e_shield];
 			if (ii == null)
 			{
 				cp.equipment_buckler = 0xFFFF;
@@ -614,7 +614,7 @@ namespace jalbenex.character
 				cp.equipment_buckler = (ushort)ii.prototype._id;
 			}
 
-			ii = ic[3];
+			ii = ic[(int)ItemPrototype.EquipmentType.e_body];
 			if (ii == null)
 			{
 				cp.equipment_body = 0xFFFF;
@@ -624,7 +624,7 @@ namespace jalbenex.character
 				cp.equipment_body = (ushort)ii.prototype._id;
 			}
 
-			ii = ic[4];
+			ii = ic[(int)ItemPrototype.EquipmentType.e_head];
 			if (ii == null)
 			{
 				cp.equipment_head = 0xFFFF;
@@ -634,7 +634,7 @@ namespace jalbenex.character
 				cp.equipment_head = (ushort)ii.prototype._id;
 			}
 
-			ii = ic[5];
+			ii = ic[(int)ItemPrototype.EquipmentType.e_arms];
 			if (ii == null)
 			{
 				cp.equipment_arms = 0xFFFF;
@@ -644,7 +644,7 @@ namespace jalbenex.character
                 cp.equipment_arms = (ushort)ii.prototype._id;
             }
 
-			ii = ic[6];
+			ii = ic[(int)ItemPrototype.EquipmentType.e_legs];
 			if (ii == null)
 			{
 				cp.equipment_legs = 0xFFFF;

@@ -575,7 +575,7 @@ namespace jalbenex.game
 					cp.health = 0x3e8;
 					cp.flag1 = 0;
 					cp.flag2 = 0;
-					cp.motion_speed = 8;
+					cp.motion_speed = NonPlayerCharacter.NPC_MOVEMENT_SPEED;
 					cp.data39 = 0x00e;
 					_c.connection.push_packet(cp);
 

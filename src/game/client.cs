@@ -260,9 +260,9 @@ namespace jalbenex.game
 
             #region First Brush
             {
-                ItemContainer _iepc = _player.item_containers[1];
+                ItemContainer _iepc = _player.item_containers[(int)Player.ContainerType.ct_body];
 
-                _iepc[3] = ItemInstance.create(_game_server.item_manager, ItemPrototypes.instance[2399], _player);
+                _iepc[(int)ItemPrototype.EquipmentType.e_body] = ItemInstance.create(_game_server.item_manager, ItemPrototypes.instance[2399], _player);
             }
             #endregion
 
@@ -311,7 +311,7 @@ namespace jalbenex.game
 
         public void start_game()
         {
-            ItemContainer ic = _player.item_containers[1];
+            ItemContainer ic = _player.item_containers[(int)Player.ContainerType.ct_body];
 
             #region Player equip
             for (int index = 0; index < ic.capacity; index++)
@@ -323,7 +323,7 @@ namespace jalbenex.game
             }
             #endregion
 
-            ic = _player.item_containers[0];
+            ic = _player.item_containers[(int)Player.ContainerType.ct_hand];
 
             #region Player item
             for (int index = 0; index < ic.capacity; index++)
@@ -335,7 +335,7 @@ namespace jalbenex.game
             }
             #endregion
 
-            ic = _player.item_containers[11];
+            ic = _player.item_containers[(int)Player.ContainerType.ct_shared_warehouse];
 
             #region Storage
             for (int index = 0; index < ic.capacity; index++)
@@ -347,7 +347,7 @@ namespace jalbenex.game
             }
             #endregion
 
-            ic = _player.item_containers[2];
+            ic = _player.item_containers[(int)Player.ContainerType.ct_warehouse];
 
             #region Duel pack
             for (int index = 0; index < ic.capacity; index++)
@@ -412,7 +412,7 @@ namespace jalbenex.game
         {
             int index = 0;
 
-            for (; index < 4; index++)
+            for (; index < Database.CHARACTERS_PER_ACCOUNT; index++)
             {
                 bool okay = true;
 
@@ -431,7 +431,7 @@ namespace jalbenex.game
                 }
             }
 
-            if (index == 4)
+            if (index == Database.CHARACTERS_PER_ACCOUNT)
             {
                 kick();
                 return;
@@ -456,7 +456,7 @@ namespace jalbenex.game
         #region Equip
         public void equip(int item_id, int place)
         {
-            ItemInstance ii = _player.item_containers[0].retrieve(item_id);
+            ItemInstance ii = _player.item_containers[(int)Player.ContainerType.ct_hand].retrieve(item_id);
             if (ii == null)
             {
                 kick();
@@ -479,7 +479,7 @@ namespace jalbenex.game
         #region Unequip
         public void unequip(int item_id)
         {
-            ItemInstance ii = _player.item_containers[1].retrieve(item_id);
+            ItemInstance ii = _player.item_containers[(int)Player.ContainerType.ct_body].retrieve(item_id);
 
             if (ii == null)
             {
@@ -658,7 +658,7 @@ namespace jalbenex.game
         #region Throw item
         public void throw_item(int item_id)
         {
-            ItemContainer ic = _player.item_containers[0];
+            ItemContainer ic = _player.item_containers[(int)Player.ContainerType.ct_hand];
 
             ItemInstance ii = ic.retrieve(item_id);
 
@@ -704,7 +704,7 @@ namespace jalbenex.game
             }
             #endregion
 
-            ItemContainer ic = _player.item_containers[0];
+            ItemContainer ic = _player.item_containers[(int)Player.ContainerType.ct_hand];
 
             int free_slot = ic.free_slot();
 
@@ -747,7 +747,7 @@ namespace jalbenex.game
             }
 
             ItemTrading it = new ItemTrading();
-            ItemContainer ic = _player.item_containers[0];
+            ItemContainer ic = _player.item_containers[(int)Player.ContainerType.ct_hand];
 
             int free_slot = ic.free_slot();
 
@@ -772,7 +772,7 @@ namespace jalbenex.game
         #region Sell item
         public void sell_item(int item_id)
         {
-            ItemContainer ic = _player.item_containers[0];
+            ItemContainer ic = _player.item_containers[(int)Player.ContainerType.ct_hand];
 
             ItemInstance ii = ic.retrieve(item_id);
 
@@ -795,7 +795,7 @@ namespace jalbenex.game
         #region Use item
         public void use_item(int item_id)
         {
-            ItemContainer ic = _player.item_containers[0];
+            ItemContainer ic = _player.item_containers[(int)Player.ContainerType.ct_hand];
 
             ItemInstance ii = ic.retrieve(item_id);
             ItemUsing _iu = new ItemUsing();
@@ -849,7 +849,7 @@ namespace jalbenex.game
             {
                 Team t = _character.team;
 
-                if (t.members.Count >= 6)
+                if (t.members.Count >= Team.MAX_MEMBERS)
                 {
                     return;
                 }

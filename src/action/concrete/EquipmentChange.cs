@@ -23,8 +23,8 @@ namespace jalbenex.action.concrete {
 		/// other value is the equipment slot to fill.
 		/// </summary>
 		public override void execute() {
-			ItemContainer ic = _player.item_containers[1];
-			ItemContainer bag = _player.item_containers[0];
+			ItemContainer ic = _player.item_containers[(int)Player.ContainerType.ct_body];
+			ItemContainer bag = _player.item_containers[(int)Player.ContainerType.ct_hand];
 			PlayerCharacter pc = _player.client.character;
 			ClientConnection conn = _player.client.connection;
 			OutfitChange op = new OutfitChange ();

@@ -58,7 +58,7 @@ namespace jalbenex.character.activity {
 				mc.activity = new AttackEnemy ( ( MonsterCharacter ) _character, _target_id);
 				return;
 			}
-			head_to (pc.position._x, pc.position._y, 8);
+			head_to (pc.position._x, pc.position._y, NonPlayerCharacter.NPC_MOVEMENT_SPEED);
 			_next_reaction = _character.map_engine.game_server.now.AddMilliseconds (400);
 		}
 	}
@@ -95,7 +95,7 @@ namespace jalbenex.character.activity {
 			return false;
 		}
 		protected void move () {
-			move (2 * System.Math.PI * GameRandom.instance.raw (), 8);
+			move (2 * System.Math.PI * GameRandom.instance.raw (), NonPlayerCharacter.NPC_MOVEMENT_SPEED);
 		}
 	}
 }

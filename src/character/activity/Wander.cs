@@ -16,7 +16,7 @@ namespace jalbenex.character.activity
 		}
 		public override void run() {
 			if (!check_far ())
-				move (2 * System.Math.PI * GameRandom.instance.raw (), 8);
+				move (2 * System.Math.PI * GameRandom.instance.raw (), NonPlayerCharacter.NPC_MOVEMENT_SPEED);
 			// Waits 2.1 to 7.1 seconds between steps.
 			_next_reaction = _character.map_engine.game_server.now.AddMilliseconds (2100 + GameRandom.instance.raw (5000));
 		}
@@ -24,7 +24,7 @@ namespace jalbenex.character.activity
 			Position cp = _character.position;
 			int tx = _character.npc_entry._x, ty = _character.npc_entry._y;
 			if (System.Math.Abs (tx - cp._x) > WANDERING_RANGE || System.Math.Abs (ty - cp._y) > WANDERING_RANGE) {
-				head_to (tx, ty, 8);
+				head_to (tx, ty, NonPlayerCharacter.NPC_MOVEMENT_SPEED);
 				return true;
 			}
 			return false;
