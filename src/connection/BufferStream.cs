@@ -9,14 +9,14 @@ namespace jalbenex.connection {
   /// </summary>
   public class BufferStream {
     private class BufferStreamBlock {
-      public BufferStreamBlock(byte[] buffer, int index, int size) {
+      public BufferStreamBlock(byte[] buffer, int index, int end) {
 	_buffer= buffer;
 	_index= index;
-	_size= size;
+	_end= end;
       }
       public byte [] _buffer;
       public int _index;
-      public int _size;
+      public int _end;
     }
 
     protected Queue _buffers;
@@ -32,8 +32,7 @@ namespace jalbenex.connection {
     }
 
     /// <summary>
-    /// The size stored on the block is used as an end position, with _index counting up toward it,
-    /// so the block ends at index + size.
+    /// The block keeps its end, index + size, and _index counts up toward it.
     /// </summary>
     public void write(byte[] buf, int index, int size) {
       _buffers.Enqueue(new BufferStreamBlock(buf, index, index + size));
@@ -56,7 +55,7 @@ namespace jalbenex.connection {
       _size-= size;
       for (;;) {
 	BufferStreamBlock b= (BufferStreamBlock)_buffers.Peek();
-	int s= b._size - b._index;
+	int s= b._end - b._index;
 	if (s > size) {
 	  Array.Copy(b._buffer, b._index, buf, index, size);
 	  b._index+= size;
@@ -87,7 +86,7 @@ namespace jalbenex.connection {
       byte[] ret= new byte[size];
       int i= 0;
       foreach (BufferStreamBlock b in _buffers) {
-	int s= b._size - b._index;
+	int s= b._end - b._index;
 	if (s >= size) {
 	  Array.Copy(b._buffer, b._index, ret, i, size);
 	  break;
@@ -107,7 +106,7 @@ namespace jalbenex.connection {
       _size-= size;
       for (;;) {
 	BufferStreamBlock b= (BufferStreamBlock)_buffers.Peek();
-	int s= b._size - b._index;
+	int s= b._end - b._index;
 	if (s > size) {
 	  b._index+= size;
 	  break;

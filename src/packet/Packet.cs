@@ -127,7 +127,6 @@ namespace jalbenex.packet
 				if( o is string ) {
 					sb.Append( '\'' );
 					string s = (string)o;
-					System.Text.StringBuilder sc = new System.Text.StringBuilder(s.Length);
 					for( int i = 0; i < s.Length; i++ ) {
 						if( char.IsControl( s, i ) ) {
 							sb.Append( '_' );
@@ -135,7 +134,6 @@ namespace jalbenex.packet
 						}
 						sb.Append( s[i] );
 					}
-					sb.Append( sc.ToString() );
 					sb.Append( '\'' );
 				}        
 				else
