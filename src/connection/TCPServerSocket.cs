@@ -35,13 +35,13 @@ namespace jalbenex.connection {
       }
     }
     
-    public TCPServerSocket(TCPServerSocketHandler shb): base(null) {
+    public TCPServerSocket(TCPServerSocketHandler handler): base(null) {
       // Default listen backlog. Change it before open, because Listen reads it there.
       _backlog= 5;
-      if (shb == null)
+      if (handler == null)
 	_server_socket_handler= new DefaultTCPServerSocketHandler();
       else
-	_server_socket_handler= shb;
+	_server_socket_handler= handler;
     }
 
     public void open(EndPoint local) {
