@@ -435,8 +435,8 @@ namespace jalbenex.character {
 				_hp = _hp_max;
 			report_hp_change ();
 		}
-		public void heal_mp (int dhp) {
-			_mp = _mp + dhp;
+		public void heal_mp (int dmp) {
+			_mp = _mp + dmp;
 			if (_mp > _mp_max)
 				_mp = _mp_max;
 		}
